@@ -3,7 +3,7 @@ using UnityEngine;
 /// <summary>
 /// Slides the options button between y -800, off screen, and -285, on screen, in a quarter second.
 /// </summary>
-public class OptionButtonWidget : WidgetBehaviour {
+public class OptionsWidget : WidgetBehaviour {
 
 	public Animation childAnimation;
 
