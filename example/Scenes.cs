@@ -123,7 +123,7 @@ public static class Scenes
         turret.robotRenderer = Mesh("Body").transform;
         turret.robotRenderer.SetParent(turret.transform, false);
         turret.gun = Go("Gun", turret.robotRenderer).transform;
-        turret.gun.localPosition = new Vector3(0, 0.8f, 0.5f);
+        turret.gun.localPosition = new Vector3(0, 0, 0.5f);
 
         GameObject pickupRoot = pool(new GameObject("powerup_pickup"));
         GameObject pickup = Go("Pickup", pickupRoot.transform);
@@ -335,6 +335,7 @@ public static class Scenes
         T widget = Add<T>(name, parent);
         widget.transform.localPosition = new Vector3(0, -1000, 0);
         widget.mTween = Tween<TweenPosition>(widget.gameObject);
+        widget.mTween.duration = 0.3f;
         return widget;
     }
 }

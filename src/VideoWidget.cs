@@ -29,7 +29,9 @@ public class VideoWidget : WidgetBehaviour {
 			VirtualCurrency.instance.OnEarn(coinsAmount);
 		} else {
 			var locked = MarketController.instance.items.FindAll(i => !i.unlocked);
-			MarketController.instance.OnBuyItem(locked[Random.Range(0, locked.Count)]);
+			MarketItemInfo item = locked[Random.Range(0, locked.Count)];
+			MarketController.instance.OnBuyItem(item);
+			NGUITools.SetActive(MarketController.instance.mContent.items.Find(mi => mi.currentInfo == item).buyButton, false);
 		}
 		CloseWidget();
 	}
