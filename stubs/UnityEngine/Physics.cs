@@ -8,13 +8,13 @@ namespace UnityEngine
     public class Collider : Component
     {
         public bool enabled = true, isTrigger;
-        public virtual Bounds bounds => new Bounds(transform.position, Vector3.zero);
+        internal virtual Bounds bounds => new Bounds(transform.position, Vector3.zero);
     }
 
     public class BoxCollider : Collider
     {
         public Vector3 center, size = Vector3.one;
-        public override Bounds bounds
+        internal override Bounds bounds
         {
             get
             {
@@ -33,17 +33,12 @@ namespace UnityEngine
     public struct RaycastHit
     {
         public Vector3 point;
-        public float distance;
-        public Collider collider;
-        public Transform transform => collider != null ? collider.transform : null;
+        internal Collider collider;
     }
 
     public static class Physics
     {
-        static Collider[] Live()
-        {
-            return Engine.comps.OfType<Collider>().Where(c => c.enabled && !c.destroyed && Engine.Live(c.go, false)).ToArray();
-        }
+        static Collider[] Live() => Engine.comps.OfType<Collider>().Where(c => c.enabled && c.live).ToArray();
 
         internal static void Step()
         {
@@ -63,11 +58,10 @@ namespace UnityEngine
             foreach (Collider[] p in fire)
                 for (int k = 0; k < 2; k++)
                     foreach (Component c in p[k].go.comps.ToArray())
-                        if (c is MonoBehaviour && !c.destroyed && !p[1 - k].destroyed)
-                            Engine.Call(c, Engine.Method(c.GetType(), "OnTriggerEnter", 1), p[1 - k]);
+                        if (c is MonoBehaviour && c.go != null && p[1 - k].go != null) Engine.Call(c, "OnTriggerEnter", 1, p[1 - k]);
         }
 
-        public static bool Linecast(Vector3 start, Vector3 end, out RaycastHit hitInfo) => Linecast(start, end, out hitInfo, -1);
+        // Nearest hit of the segment with the box of a live collider whose layer is in the mask.
         public static bool Linecast(Vector3 start, Vector3 end, out RaycastHit hitInfo, int layerMask)
         {
             hitInfo = new RaycastHit();
@@ -75,21 +69,19 @@ namespace UnityEngine
             float best = float.MaxValue;
             foreach (Collider c in Live())
             {
-                if ((layerMask & (1 << c.go.layer)) == 0) continue;
                 Bounds b = c.bounds;
-                if (b.Contains(start)) continue;
+                if ((layerMask & (1 << c.go.layer)) == 0 || b.Contains(start)) continue;
                 float t0 = 0, t1 = 1;
                 for (int a = 0; a < 3 && t0 <= t1; a++)
                 {
-                    float s = a == 0 ? start.x : a == 1 ? start.y : start.z, v = a == 0 ? d.x : a == 1 ? d.y : d.z;
-                    float lo = a == 0 ? b.min.x : a == 1 ? b.min.y : b.min.z, hi = a == 0 ? b.max.x : a == 1 ? b.max.y : b.max.z;
+                    float s = start[a], v = d[a], lo = b.min[a], hi = b.max[a];
                     if (Math.Abs(v) < 1e-9f) { if (s < lo || s > hi) t0 = 2; continue; }
                     float u = (lo - s) / v, w = (hi - s) / v;
                     t0 = Math.Max(t0, Math.Min(u, w)); t1 = Math.Min(t1, Math.Max(u, w));
                 }
                 if (t0 > t1 || t0 >= best) continue;
                 best = t0;
-                hitInfo = new RaycastHit { point = start + d * t0, distance = d.magnitude * t0, collider = c };
+                hitInfo = new RaycastHit { point = start + d * t0, collider = c };
             }
             return hitInfo.collider != null;
         }
