@@ -24,6 +24,24 @@ public class MoveTests : GameTest
     }
 
     [Fact]
+    public void ATouchHeldPastTheSwipeTimeOrTooShortIsNoSwipe()
+    {
+        StartRun();
+        foreach (Vector2 end in new[] { new Vector2(500, 800), new Vector2(500, 505) })
+        {
+            Input.SetTouches(new Touch { phase = TouchPhase.Began, position = new Vector2(500, 500) });
+            Host.Frame();
+            Input.SetTouches(new Touch { phase = TouchPhase.Stationary, position = new Vector2(500, 500) });
+            GameHost.Wait(end.y > 600 ? 2.1f : 0.1f);
+            Input.SetTouches(new Touch { phase = TouchPhase.Ended, position = end });
+            Host.Frame();
+            Input.SetTouches();
+            Host.Frame();
+        }
+        Assert.Equal(0, Robot.currentCube.posY);
+    }
+
+    [Fact]
     public void ClimbingScoresFloorsShowsTheRecordOnceAndKeepsOneFloorAbove()
     {
         StartRun();
