@@ -58,7 +58,8 @@ public class RobotController : MonoBehaviour {
 		// A piece is taken only while a slot is free for it.
 		InventoryController inventory = InventoryController.instance;
 		if (currentCube.piece != null && inventory.mItems.Count < inventory.slotsAvailable && inventory.OnTakeInventoryItem(currentCube.pieceName)) {
-			foreach (FloorCubeInfo f in tb.floors) f.UpdateFloorItems();
+			// Floors two or more below the robot are recycled; their cubes now belong to newer floors.
+			for (int k = Mathf.Max(0, currentHeight - 1); k < tb.floors.Count; k++) tb.floors[k].UpdateFloorItems();
 		}
 
 		if (currentCube.cubeType == TerrainBuilder.CubeTypes.portal) {
