@@ -59,7 +59,7 @@ public class RobotController : MonoBehaviour {
 		InventoryController inventory = InventoryController.instance;
 		if (currentCube.piece != null && inventory.mItems.Count < inventory.slotsAvailable && inventory.OnTakeInventoryItem(currentCube.pieceName)) {
 			// Floors two or more below the robot are recycled; their cubes now belong to newer floors.
-			for (int k = Mathf.Max(0, currentHeight - 1); k < tb.floors.Count; k++) tb.floors[k].UpdateFloorItems();
+			for (int k = System.Math.Max(0, currentHeight - 1); k < tb.floors.Count; k++) tb.floors[k].UpdateFloorItems();
 		}
 
 		if (currentCube.cubeType == TerrainBuilder.CubeTypes.portal) {
