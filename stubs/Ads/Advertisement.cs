@@ -12,18 +12,10 @@ namespace UnityEngine.Advertisements
 
     public static class Advertisement
     {
-        public static int shownCount;
-
-        public static bool IsReady(string placementId = null)
-        {
-            return true;
-        }
-
         // No video to show here: it counts as watched to the end.
         public static void Show(string placementId, ShowOptions showOptions)
         {
             Console.WriteLine("Ad: showing " + placementId);
-            shownCount++;
             if (showOptions != null && showOptions.resultCallback != null) showOptions.resultCallback(ShowResult.Finished);
         }
     }
