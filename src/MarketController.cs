@@ -76,13 +76,15 @@ public class MarketController : MonoBehaviour {
 		OneSignal.SendTag("PieceAmount", totalapieces.ToString());
 
 		// The piece goes into the inventory only when a slot is free; otherwise it stays unlocked
-		// in the shop alone.
+		// in the shop alone. Its slot widget is filled now only while the inventory is open;
+		// otherwise the next opening builds the slots from mItems.
 		if(InventoryController.instance.slotsAvailable - InventoryController.instance.mItems.Count > 0)
 		{
 			Debug.Log("Add item");
 			InventoryController.instance.AddInventoryItem(item.id,false,false);
 			var inventory_item = InventoryController.instance.mItems[InventoryController.instance.mItems.Count - 1];
-			InventoryController.instance.invItems[InventoryController.instance.firstSlotAvailable].OnEnableItem(inventory_item);
+			if(InventoryController.instance.opened)
+				InventoryController.instance.invItems[InventoryController.instance.firstSlotAvailable].OnEnableItem(inventory_item);
 			DiamondRobotDataManager.instance.SaveItems();
 		}
 		SaveData();

@@ -22,15 +22,38 @@ public class EndScreenTests : GameTest
         Assert.Equal(videos + 1, VariablesGlobales.watchedVideos);
 
         VideoWidget freePiece = GameObject.Find("FreePieceWidget").GetComponent<VideoWidget>();
+        Assert.NotEqual(-1000, freePiece.transform.localPosition.y);
         for (int i = 0; i < 3; i++)
         {
             Assert.True(freePiece.MayShow());
             GameHost.Tap(freePiece.gameObject, "WatchVideo");
+            GameHost.Wait(0.5f);
+            Assert.Equal(-1000, freePiece.transform.localPosition.y);
         }
         Assert.True(MarketController.instance.items.All(item => item.unlocked));
-        Assert.Single(InventoryController.instance.mItems);
+        RobotPieceConfig piece = Assert.Single(InventoryController.instance.mItems).info;
+        Assert.Equal(piece.ID + ".0", PlayerPrefs.GetString("inventory"));
         Assert.False(freePiece.MayShow());
         Assert.Equal("p1.1,p2.1,p3.1", PlayerPrefs.GetString("items"));
+
+        GameHost.Tap("HUD", "ShowMenu");
+        GameHost.Wait(0.6f);
+        Assert.Single(InventoryController.instance.invItems, slot => slot.pieceName.text == piece.displayName);
+    }
+
+    [Fact]
+    public void AFreePieceWonAfterTheMenuWasOpenedShowsOnceInTheInventory()
+    {
+        GameHost.Tap("HUD", "ShowMenu");
+        GameHost.Wait(0.6f);
+        GameHost.Tap("HUD", "CloseMenu");
+        GameHost.Wait(0.6f);
+        LoseTheRun();
+        GameHost.Tap("FreePieceWidget", "WatchVideo");
+        GameHost.Tap("HUD", "ShowMenu");
+        GameHost.Wait(0.6f);
+        string name = InventoryController.instance.mItems[0].info.displayName;
+        Assert.Single(GameHost.Show("InventoryGrid").Split('\n'), line => line.Contains('"' + name + '"'));
     }
 
     [Fact]

@@ -76,5 +76,6 @@ public abstract class GameTest : IDisposable
     {
         Console.SetOut(console);
         Directory.Delete(Application.persistentDataPath, true);
+        Xunit.Assert.DoesNotContain("Exception", output.ToString());
     }
 }
