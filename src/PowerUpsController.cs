@@ -138,21 +138,22 @@ public class PowerUpsController : MonoBehaviour
 			RobotController.instance.StartCoroutine("FinishedJetpack",powerUpInUse.finishDelayTime);
 		}
 		StartCoroutine("RecyclePowerUp",powerUpInUse.finishDelayTime);
+		powerUpInUse = null;
 	}
 	/// <summary>
-	/// If another power-up of a different type started during the delay, its object is left alone.
+	/// Recycles the finished power-up's object after the delay; a power-up used during the delay
+	/// keeps its own.
 	/// </summary>
 	public IEnumerator RecyclePowerUp(float delay)
 	{
-		PowerUpType currPowerUp = powerUpInUse.type;
+		GameObject powerupObject = powerUpInUse.powerupObject;
+		powerUpInUse.powerupObject = null;
 		if(delay>0)
 			yield return new WaitForSeconds(delay);
-		if(powerUpInUse!=null && currPowerUp == powerUpInUse.type && powerUpInUse.powerupObject!=null)
+		if(powerupObject!=null)
 		{
-			powerUpInUse.powerupObject.GetComponent<PoolItem>().Recycle();
-			powerUpInUse.powerupObject = null;
+			powerupObject.GetComponent<PoolItem>().Recycle();
 		}
-		powerUpInUse = null;
 		yield return null;
 	}
 
@@ -161,6 +162,7 @@ public class PowerUpsController : MonoBehaviour
 		usedPowerUpsCount = 0;
 		if(powerUpInUse!=null)
 		{
+			StopCoroutine("PowerUpInUse");
 			OnPowerUpFinished();
 		}
 		foreach(PowerUpConfig item in powerUps)

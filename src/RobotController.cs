@@ -91,6 +91,7 @@ public class RobotController : MonoBehaviour {
 	}
 
 	public void OnEquipJetpack() {
+		StopCoroutine("FinishedJetpack");
 		NGUITools.SetActive(jetpack, true);
 	}
 

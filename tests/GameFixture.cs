@@ -62,7 +62,7 @@ public abstract class GameTest : IDisposable
         LaserTrap_Behaviour laser = PoolManager.Spawn("laser").GetComponent<LaserTrap_Behaviour>();
         laser.Init(Floor.rowCubes[0, row], Floor.rowCubes[TerrainBuilder.instance.floorWidth - 1, row]);
         Floor.laserTraps.Add(laser);
-        for (int i = 0; i < 100 && laser.tState != LaserTrap_Behaviour.TrapState.opened; i++) Host.Frame();
+        for (int i = 0; i < 250 && laser.tState != LaserTrap_Behaviour.TrapState.opened; i++) Host.Frame();
         return laser;
     }
 

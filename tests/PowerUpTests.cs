@@ -28,6 +28,57 @@ public class PowerUpTests : GameTest
     }
 
     [Fact]
+    public void APowerUpUsedWhileTheLastOneWindsDownStaysInUse()
+    {
+        StartRun();
+        PowerUpsInGame.instance.AddPowerUp(PowerUpsController.PowerUpType.Jetpack, true);
+        PowerUpsInGame.instance.AddPowerUp(PowerUpsController.PowerUpType.Jetpack, true);
+        PowerUpsInGame.instance.AddPowerUp(PowerUpsController.PowerUpType.Protect, true);
+        GameHost.Tap(PowerUpsInGame.instance.powerUps[0].gameObject, "OnPowerUpClick");
+        GameHost.Wait(1);
+        GameHost.Tap(PowerUpsInGame.instance.powerUps[0].gameObject, "OnPowerUpClick");
+        GameHost.Wait(0.6f);
+        Assert.True(Robot.jetpack.activeSelf);
+
+        GameHost.Tap(PowerUpsInGame.instance.powerUps[0].gameObject, "OnPowerUpClick");
+        GameHost.Wait(0.6f);
+        Assert.False(Robot.jetpack.activeSelf);
+        PlaceOpenLaser(1);
+        GameHost.Swipe("up");
+        Assert.Equal(2, LifeController.instance.currentLifes);
+        Assert.Equal(GameController.GameState.Playing, GameController.instance.gState);
+    }
+
+    [Fact]
+    public void AShieldWithAFinishDelayRecyclesOnlyItsOwnObjectAndStopsProtectingAtOnce()
+    {
+        PowerUpConfig shield = PowerUpsController.instance.GetPowerUpByType(PowerUpsController.PowerUpType.Protect);
+        shield.finishDelayTime = 0.5f;
+        StartRun();
+        PowerUpsInGame.instance.AddPowerUp(PowerUpsController.PowerUpType.Protect, true);
+        PowerUpsInGame.instance.AddPowerUp(PowerUpsController.PowerUpType.Protect, true);
+        GameHost.Tap(PowerUpsInGame.instance.powerUps[0].gameObject, "OnPowerUpClick");
+        GameObject first = shield.powerupObject;
+        GameHost.Tap(PowerUpsInGame.instance.powerUps[0].gameObject, "OnPowerUpClick");
+        GameObject second = shield.powerupObject;
+        GameHost.Wait(0.6f);
+        Assert.False(first.activeSelf);
+        Assert.True(second.activeSelf);
+
+        PlaceOpenLaser(1);
+        foreach (int lifes in new[] { 2, 1 })
+        {
+            GameHost.Swipe("up");
+            Assert.Equal(lifes, LifeController.instance.currentLifes);
+            GameHost.Swipe("down");
+        }
+        GameHost.Swipe("up");
+        Assert.Equal(GameController.GameState.Finished, GameController.instance.gState);
+        GameHost.Wait(0.6f);
+        Assert.False(second.activeSelf);
+    }
+
+    [Fact]
     public void ANewRunClearsTheBar()
     {
         PowerUpsInGame.instance.AddPowerUp(PowerUpsController.PowerUpType.Protect, true);
