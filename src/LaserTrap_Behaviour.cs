@@ -70,10 +70,10 @@ public class LaserTrap_Behaviour : MonoBehaviour {
 		silent = !t ? true : false;
 		
 		if (!t) {
-			// LaserDetection is not stopped, so a hidden trap still in the opened state can still
-			// hit.
+			// The cycle stops with the trap closed, so a hidden trap cannot hit.
 			StopCoroutine("PrePlayLaser");
 			StopCoroutine("TrapLife");
+			tState = TrapState.closed;
 			laserPartOneEffect.Stop();
 			laserPartTwoEffect.Stop();
 		}

@@ -71,6 +71,7 @@ public class LifeController : MonoBehaviour {
 			heart.GetComponent<PoolItem>().Recycle();
 		}
 		powerup_hearts.Clear();
+		mTable.repositionNow = true;
 	}
 
 	public void OnLostHeart()
