@@ -223,6 +223,7 @@ public static class Scenes
         invItem.heartsTable = Add<UITable>("Hearts", slot.transform);
         InventoryController inventory = Add<InventoryController>("InventoryController");
         inventory.invItem_prefab = slot;
+        inventory.invItems = new List<InventoryItem>();
         inventory.inventoryTable = Add<UIGrid>("InventoryGrid", tabs[0].window.transform);
         inventory.robotInvRef = Go("RobotInvRef", tabs[0].window.transform).transform;
         inventory.normalMaterial = new Material(Shader.Find("Standard"));

@@ -148,6 +148,11 @@ public class InventoryController : MonoBehaviour {
 			if (mItems[i].info.equipped) 
 				mItems.RemoveAt(i);
 		}
+		// The slot widgets go with the flag, so the next opening builds them anew.
+		foreach (InventoryItem ii in invItems) {
+			Destroy(ii.gameObject);
+		}
+		invItems.Clear();
 		initialized = false;
 	}
 

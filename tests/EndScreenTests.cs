@@ -54,6 +54,7 @@ public class EndScreenTests : GameTest
         GameHost.Wait(0.6f);
         string name = InventoryController.instance.mItems[0].info.displayName;
         Assert.Single(GameHost.Show("InventoryGrid").Split('\n'), line => line.Contains('"' + name + '"'));
+        Assert.Equal(InventoryController.instance.slotsAvailable + 1, InventoryController.instance.inventoryTable.transform.childCount);
     }
 
     [Fact]
