@@ -134,7 +134,7 @@ public class LaserTrap_Behaviour : MonoBehaviour {
 		
 		if (PowerUpsController.instance.isProtected) {
 			RobotController.instance.damaged = true;
-			PoolItem i = PoolManager.Spawn("ProtectedExplosionEffect", RobotController.instance.transform.position + Vector3.up * 0.5f);
+			PoolManager.Spawn("ProtectedExplosionEffect", RobotController.instance.transform.position + Vector3.up * 0.5f);
 			
 			AudioManager.instance.PlayClip("Effects", "protectedExplosion");
 		} else {
@@ -142,10 +142,10 @@ public class LaserTrap_Behaviour : MonoBehaviour {
 			if (RobotPartsController.instance.currentPiecesCount > 0) {
 				RobotPartsController.instance.BreakRobotPiece(trapForce);
 				RobotController.instance.damaged = true;
-				PoolItem i = PoolManager.Spawn("chispas", RobotController.instance.transform.position + Vector3.up * 0.5f);
+				PoolManager.Spawn("chispas", RobotController.instance.transform.position + Vector3.up * 0.5f);
 			} else {
 				LifeController.instance.OnLostHeart();
-				PoolItem i = PoolManager.Spawn("ExplosionEffect", RobotController.instance.transform.position + Vector3.up * 0.5f);
+				PoolManager.Spawn("ExplosionEffect", RobotController.instance.transform.position + Vector3.up * 0.5f);
 				
 				AudioManager.instance.PlayClip("Effects", "explosion");
 				

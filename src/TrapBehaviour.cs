@@ -89,8 +89,8 @@ public class TrapBehaviour : MonoBehaviour {
 				else
 				{
 					// if there are no more piece on player robot spawn blood pool and game end.
-					PoolItem p = PoolManager.Spawn("blood", 
-					                               col.transform.position + Vector3.up * 1);
+					PoolManager.Spawn("blood", 
+					                  col.transform.position + Vector3.up * 1);
 					GameController.instance.OnLost();
 				}
 			}
