@@ -57,7 +57,7 @@ public class HUDController : MonoBehaviour {
 		// already visible.
 		bool previous = joystick.activeSelf;
 		NGUITools.SetActive(joystick, t);
-		if (t && previous == false) {
+		if (t && !previous) {
 			joystick.GetComponent<TweenScale>().ResetToBeginning();
 			joystick.GetComponent<TweenScale>().enabled = true;
 			joystick.GetComponent<TweenScale>().Play();

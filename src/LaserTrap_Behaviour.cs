@@ -64,10 +64,10 @@ public class LaserTrap_Behaviour : MonoBehaviour {
 
 	public void Show(bool t) {
 		// Showing only re-enables the beam if the trap is currently open.
-		mLaser.enabled = t && tState == TrapState.opened ? true : false;
+		mLaser.enabled = t && tState == TrapState.opened;
 		laserPartOne.GetComponent<Renderer>().enabled = t;
 		laserPartTwo.GetComponent<Renderer>().enabled = t;
-		silent = !t ? true : false;
+		silent = !t;
 		
 		if (!t) {
 			// The cycle stops with the trap closed, so a hidden trap cannot hit.

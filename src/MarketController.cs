@@ -72,7 +72,7 @@ public class MarketController : MonoBehaviour {
 		    { "name", item.name}
 		});
 
-		var totalapieces = RobotController.instance.robotPieces.Count(rpc => rpc.unlocked == true &&rpc.initRobotPart == false );
+		var totalapieces = RobotController.instance.robotPieces.Count(rpc => rpc.unlocked && !rpc.initRobotPart);
 		OneSignal.SendTag("PieceAmount", totalapieces.ToString());
 
 		// The piece goes into the inventory only when a slot is free; otherwise it stays unlocked
@@ -105,7 +105,7 @@ public class MarketController : MonoBehaviour {
 			string id = item[0];
 			int u = int.Parse(item[1]);
 			var mii = items.Find(info => info.id == id);
-			mii.unlocked = u == 1 ? true : false;
+			mii.unlocked = u == 1;
 			RobotController.instance.robotPieces.Find(rpc => rpc.ID == mii.id).unlocked = mii.unlocked;
 		}
 	}
@@ -116,7 +116,7 @@ public class MarketController : MonoBehaviour {
 		var counter = 0;
 		foreach(MarketItemInfo it in items)
 		{
-			data += it.id.ToString() + "." + ( RobotController.instance.robotPieces.Find(rpc => rpc.ID == it.id).unlocked == true ? "1":"0");
+			data += it.id + "." + (RobotController.instance.robotPieces.Find(rpc => rpc.ID == it.id).unlocked ? "1":"0");
 			// No comma after the last pair, so splitting on ',' gives back exactly one entry per
 			// item.
 			if(counter < items.Count - 1)

@@ -23,8 +23,8 @@ public class OptionsController : MonoBehaviour {
 	{
 		instance = this;
 		// Music and sound are on by default, and the language defaults to index 0.
-		VariablesGlobales.musicEnabled = PlayerPrefs.GetInt("musicEnabled",1) == 1 ? true:false;
-		VariablesGlobales.soundEnabled = PlayerPrefs.GetInt("soundEnabled",1) == 1 ? true:false;
+		VariablesGlobales.musicEnabled = PlayerPrefs.GetInt("musicEnabled",1) == 1;
+		VariablesGlobales.soundEnabled = PlayerPrefs.GetInt("soundEnabled",1) == 1;
 		VariablesGlobales.idioma = PlayerPrefs.GetInt("idioma",0);
 		// The language is applied in Awake so that it is set before any Start runs.
 		UpdateLanguage();
