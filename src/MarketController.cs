@@ -72,8 +72,8 @@ public class MarketController : MonoBehaviour {
 		    { "name", item.name}
 		});
 
-		var totalapieces = RobotController.instance.robotPieces.Count(rpc => rpc.unlocked && !rpc.initRobotPart);
-		OneSignal.SendTag("PieceAmount", totalapieces.ToString());
+		var unlockedPieces = RobotController.instance.robotPieces.Count(rpc => rpc.unlocked && !rpc.initRobotPart);
+		OneSignal.SendTag("PieceAmount", unlockedPieces.ToString());
 
 		// The piece goes into the inventory only when a slot is free; otherwise it stays unlocked
 		// in the shop alone. Its slot widget is filled now only while the inventory is open;
@@ -97,11 +97,11 @@ public class MarketController : MonoBehaviour {
 	public void LoadData()
 	{
 		string data = PlayerPrefs.GetString("items");
-		string[] s1 = data.Split(',');
+		string[] pairs = data.Split(',');
 
-		for(int i = 0; i < s1.Length; i++)
+		for(int i = 0; i < pairs.Length; i++)
 		{
-			string[] item = s1[i].Split('.');
+			string[] item = pairs[i].Split('.');
 			string id = item[0];
 			int u = int.Parse(item[1]);
 			var mii = items.Find(info => info.id == id);

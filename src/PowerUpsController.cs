@@ -41,12 +41,12 @@ public class PowerUpsController : MonoBehaviour
 	{
 		get
 		{
-			bool prot = false;
+			bool jetpack = false;
 			if(powerUpInUse!=null && powerUpInUse.type==PowerUpType.Jetpack)
 			{
-				prot = true;
+				jetpack = true;
 			}
-			return prot;
+			return jetpack;
 		}
 	}
 
